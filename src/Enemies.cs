@@ -133,7 +133,7 @@ public class Enemies : MonoBehaviour
 		}
 		
 		
-		// Sets per-ship damage values, but checkAttack only reads specialAttackPower, and only
+		// Sets per-ship damage values that checkAttack reads; specialAttackPower counts only
 		// when a player manager exists.
 		if(Game.UPGRADES_SELECTED_SHIP_1)
 		{
@@ -247,15 +247,15 @@ public class Enemies : MonoBehaviour
 		}
 		else if(collName.Contains("attack_fire2"))
 		{
-			health = health - 5;
+			health = health - altAttackPower;
 		}
 		else if(collName.Contains("attack_rocket1"))
 		{
-			health = health - 2;
+			health = health - rocketAttackPower;
 		}
 		else if(collName.Contains("attack_fire1"))
 		{
-			health = health - 1;
+			health = health - normalAttackPower;
 		}
 		else
 		{
@@ -381,10 +381,11 @@ public class Enemies : MonoBehaviour
 	public void damageEnemy()
 	{
 		// Clearing _alive first means a win trigger never fires from this path, but score and
-		// drops still do if health falls to 0 or below.
+		// drops still do if health falls to 0 or below; a survivor stays hittable.
 		_alive = false;
 		health = health - 30;
 		checkhealth();
+		_alive = health > 0;
 	}
 	
 	private void coinRelease()

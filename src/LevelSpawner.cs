@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using PathologicalGames;
 
 public partial class LevelSpawner : MonoBehaviour
@@ -138,6 +139,48 @@ public partial class LevelSpawner : MonoBehaviour
 		// match the coroutine methods exactly or nothing spawns. The mode comes from
 		// Game.LEVEL_SURVIVAL, not the survival field here.
 		StartCoroutine(Game.LEVEL_SURVIVAL ? "startLevelSurvival" : "startLevel");
+		}
+	}
+	
+	/// <summary>
+	/// Runs a story stage: the banner, 3 waves plus one per world, an item after the first wave,
+	/// a path wave, then the boss on every ninth stage or else the win trigger.
+	/// </summary>
+	IEnumerator startLevel()
+	{
+		var arrPath = new ArrayList();
+		string[] items = { powerup_shooter2, powerup_shooter3, powerup_shooter4, powerup_slowmo, powerup_altattack, powerup_addBomb };
+		string[] bosses = { enemyBoss1, enemyBoss2, enemyBoss3, enemyBoss4 };
+		string enemy = enemy0;
+		
+		spawnMessage(messageInfo, "Stage " + stage, 8, new Vector2 (0, -1.5f));
+		yield return new WaitForSeconds (TIME_START);
+		
+		for (int wave = 0; wave < 3 + (stage - 1) / 9; wave++) {
+			enemy = "enemies_" + ((stage - 1 + wave) % 33);
+			StartCoroutine (spawnEnemy (enemy, new Vector2 (LEFT, TOP_OUT), new Vector2 (LEFT, BOTTOM_OUT), default(Quaternion), 5, 3, 1, iTween.LoopType.none, true, false));
+			StartCoroutine (spawnEnemy (enemy, new Vector2 (RIGHT, TOP_OUT), new Vector2 (RIGHT, BOTTOM_OUT), default(Quaternion), 5, 3, 1, iTween.LoopType.none, true, false));
+			yield return new WaitForSeconds (TIME_DEFAULT);
+			if (wave == 0) {
+				spawnItem (items[(stage - 1) % items.Length], new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), TIME_LONG, iTween.LoopType.none);
+			}
+		}
+		
+		arrPath.Add (new Vector3 (RIGHT_OUT, TOP));
+		arrPath.Add (new Vector3 (RIGHT, TOP_HALF));
+		arrPath.Add (new Vector3 (LEFT, BOTTOM_HALF));
+		arrPath.Add (new Vector3 (RIGHT, BOTTOM_OUT));
+		StartCoroutine (spawnEnemy (enemy, addPath (arrPath), default(Quaternion), 6, 3, 1, iTween.LoopType.none, iTween.EaseType.linear, true, false, true));
+		spawnMessage (messageMotivation, TIME_MESSAGE);
+		yield return new WaitForSeconds (TIME_LONG);
+		
+		if (stage % 9 == 0) {
+			spawnMessage (messageWarning, "Boss", TIME_QUICK);
+			yield return new WaitForSeconds (TIME_QUICK);
+			StartCoroutine (spawnEnemyForWin (bosses[stage / 9 - 1], new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, TOP_HALF), default(Quaternion), TIME_QUICK, iTween.LoopType.none, false, true));
+		} else {
+			yield return new WaitForSeconds (TIME_WIN);
+			activeWin ();
 		}
 	}
 	

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableOnInvisible : MonoBehaviour
+{
+	void OnBecameInvisible()
+	{
+		gameObject.SetActive(false);
+	}
+}
