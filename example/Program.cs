@@ -17,12 +17,14 @@ public static class GameScene
 	public static OnscreenButton button;
 	public static LevelSpawner spawner;
 	static readonly HashSet<GameObject> _visible = new HashSet<GameObject>();
+	static int _frame;
 
 	/// <summary>Empties the engine and builds the game scene; the LevelSpawner starts with the first frame.</summary>
 	public static void Build()
 	{
 		Engine.Reset();
 		_visible.Clear();
+		_frame = 0;
 		Camera main = new GameObject("cam_main").AddComponent<Camera>();
 		main.gameObject.tag = "MainCamera";
 		main.orthographicSize = 1.2f;
@@ -126,10 +128,26 @@ public static class GameScene
 	}
 
 	/// <summary>
+	/// Runs frames as the host: a drag on the button every 0.1 s (the player fires), a touch every 25 s
+	/// (special attack and bomb), then the host's physics.
+	/// </summary>
+	public static void play(float seconds)
+	{
+		for (int i = 0; i < Math.Round(seconds / Engine.frameTime); i++)
+		{
+			_frame++;
+			if (_frame % 5 == 0) button.OnTouchMove(new Vector2(320, 200));
+			if (_frame % 1250 == 0) button.OnTouchDown(new Vector2(320, 200));
+			Engine.Run(Engine.frameTime);
+			physics();
+		}
+	}
+
+	/// <summary>
 	/// The host's physics and visibility for one frame: groups that come on screen get OnBecameVisible,
 	/// those that leave it OnBecameInvisible, and each live shot hits the first enemy on screen.
 	/// </summary>
-	public static void physics()
+	static void physics()
 	{
 		foreach (DisableOnInvisible group in Object.FindObjectsOfType<DisableOnInvisible>())
 		{
@@ -152,15 +170,11 @@ public static class Program
 		if (args.Length > 0 && !Game.LEVEL_SURVIVAL) Game.GAME_STAGE_SELECTED = int.Parse(args[0]);
 		float seconds = args.Length > 1 ? float.Parse(args[1]) : 60;
 		GameScene.Build();
-		for (int frame = 1; frame <= seconds / Engine.frameTime; frame++)
+		for (int second = 1; second <= seconds; second++)
 		{
-			if (frame % 5 == 0) GameScene.button.OnTouchMove(new Vector2(320, 200));
-			if (frame % 1250 == 0) GameScene.button.OnTouchDown(new Vector2(320, 200));
-			Engine.Run(Engine.frameTime);
-			GameScene.physics();
-			if (frame % 50 == 0)
-				Console.WriteLine("{0,3}s  enemies alive {1,3}  score {2,5}  levels [{3}]", frame / 50, Object.FindObjectsOfType<Enemies>().Length,
-					GameScene.hud.transform.FindChild("score").FindChild("total").GetComponent<TextMesh>().text, string.Join(", ", Application.loadedLevels));
+			GameScene.play(1);
+			Console.WriteLine("{0,3}s  enemies alive {1,3}  score {2,5}  levels [{3}]", second, Object.FindObjectsOfType<Enemies>().Length,
+				GameScene.hud.transform.FindChild("score").FindChild("total").GetComponent<TextMesh>().text, string.Join(", ", Application.loadedLevels));
 		}
 	}
 }
