@@ -124,30 +124,26 @@ public class JobTests : Scene
 	/// <summary>A pooled enemy bomb with its two children, spawned in the game scene.</summary>
 	internal static EnemyBomb enemyBomb(float delay, bool slowmo)
 	{
-		GameObject prefab = new GameObject("enemy_bomb");
-		prefab.SetActive(false);
-		GameScene.child(prefab, "bomb");
-		GameScene.child(prefab, "explosion");
-		EnemyBomb bomb = prefab.AddComponent<EnemyBomb>();
-		bomb.shootDelay = delay;
-		bomb.enableSlowmo = slowmo;
-		bomb.hitAudio = new AudioClip();
-		return GameScene.pool.Spawn(prefab.transform, new Vector3(0, 0.5f, 0), Quaternion.identity, null).GetComponent<EnemyBomb>();
+		return spawn<EnemyBomb>("enemy_bomb", bomb =>
+		{
+			GameScene.child(bomb.gameObject, "bomb");
+			GameScene.child(bomb.gameObject, "explosion");
+			bomb.shootDelay = delay;
+			bomb.enableSlowmo = slowmo;
+			bomb.hitAudio = new AudioClip();
+		}, new Vector3(0, 0.5f, 0));
 	}
 
 	[Fact]
 	public void EnemyShooterJob()
 	{
 		game();
-		GameObject bullet = new GameObject("bullet");
-		bullet.SetActive(false);
-		GameObject shooter = new GameObject("shooter");
-		shooter.SetActive(false);
-		EnemyShooter shoot = shooter.AddComponent<EnemyShooter>();
-		shoot.bullet = bullet;
-		shoot.shootDelay = 0.5f;
-		shoot.shootAtPlayer = true;
-		Transform spawned = GameScene.pool.Spawn(shooter.transform, new Vector3(0.5f, 0.5f, 0), Quaternion.identity, null);
+		Transform spawned = spawn<EnemyShooter>("shooter", s =>
+		{
+			s.bullet = asset("bullet");
+			s.shootDelay = 0.5f;
+			s.shootAtPlayer = true;
+		}, new Vector3(0.5f, 0.5f, 0)).transform;
 		Engine.Run(1.05f);
 		Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "bullet(Clone)"));
 		near((GameScene.player.transform.position - spawned.position).normalized, spawned.forward);
@@ -182,13 +178,7 @@ public class JobTests : Scene
 	public void NearbyAttackAndTweenControl()
 	{
 		game();
-		GameObject attack = new GameObject("nearby_attack");
-		attack.SetActive(false);
-		Enemies body = GameScene.pool.prefabs.First(p => p.name == "enemies_0").GetChild(0).GetComponent<Enemies>();
-		body.nearbyAttackActive = true;
-		body.nearbyAttack = attack;
-		body.nearbyAttackRate = 0.5f;
-		Enemies near = enemy("enemies_0", GameScene.player.transform.position + new Vector3(0, 0.3f, 0));
+		Enemies near = nearbyAttacker(0.3f);
 		Engine.Run(1.15f);
 		Assert.Equal(2, near.transform.childCount);
 		Transform group = near.transform.parent;

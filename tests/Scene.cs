@@ -62,6 +62,32 @@ public abstract class Scene
 		return component;
 	}
 
+	/// <summary>An inactive asset that a script's prefab field points at.</summary>
+	protected static GameObject asset(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return go;
+	}
+
+	/// <summary>Spawns from the game pool an asset carrying one component, set up first.</summary>
+	protected static T spawn<T>(string name, System.Action<T> setUp, Vector3 position = default(Vector3)) where T : Component, new()
+	{
+		GameObject prefab = asset(name);
+		setUp(prefab.AddComponent<T>());
+		return GameScene.pool.Spawn(prefab.transform, position, Quaternion.identity, null).GetComponent<T>();
+	}
+
+	/// <summary>An enemies_0 group that attacks when the player is near, spawned at an offset from the player.</summary>
+	protected static Enemies nearbyAttacker(float above)
+	{
+		Enemies body = GameScene.pool.prefabs.First(p => p.name == "enemies_0").GetChild(0).GetComponent<Enemies>();
+		body.nearbyAttackActive = true;
+		body.nearbyAttack = asset("nearby_attack");
+		body.nearbyAttackRate = 0.5f;
+		return enemy("enemies_0", GameScene.player.transform.position + new Vector3(0, above, 0));
+	}
+
 	protected static V field<V>(object target, string name)
 	{
 		return (V)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
