@@ -116,10 +116,9 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Live() { return Behaviours(true); }
 
-		static List<MonoBehaviour> Behaviours(bool enabledOnly)
+		static MonoBehaviour[] Behaviours(bool enabledOnly)
 		{
-			return objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g._components.OfType<MonoBehaviour>())
-				.Where(b => !enabledOnly || b.enabled).ToList();
+			return Object.FindObjectsOfType<MonoBehaviour>().Where(b => !enabledOnly || b.enabled).ToArray();
 		}
 
 		/// <summary>Calls a method by name, public or not, with one argument when it takes one; errors are logged, as Unity does.</summary>
