@@ -14,7 +14,7 @@ public class JobTests : Scene
 		Game.LEVEL_SURVIVAL = true;
 		game(true);
 		GameScene.play(0.1f);
-		Assert.Equal("Survival", spawned("message_info")[0].FindChild("txt").GetComponent<TextMesh>().text);
+		Assert.Equal("Survival", message("message_info"));
 		GameScene.play(220);
 		int waves = field<int>(GameScene.spawner, "_delayedDiff");
 		Assert.True(waves > 43, "waves " + waves);
@@ -31,7 +31,7 @@ public class JobTests : Scene
 		Game.GAME_STAGE_SELECTED = 2;
 		game(true);
 		GameScene.play(0.1f);
-		Assert.Equal("Stage 2", spawned("message_info")[0].FindChild("txt").GetComponent<TextMesh>().text);
+		Assert.Equal("Stage 2", message("message_info"));
 		GameScene.play(35);
 		Assert.NotEmpty(spawned("enemies_1"));
 		Assert.NotEmpty(spawned("enemies_2"));
@@ -156,7 +156,7 @@ public class JobTests : Scene
 		Engine.Run(0.02f);
 		EnemySpawner spawner = make<EnemySpawner>("spawner", s =>
 		{
-			s.enemy = GameScene.pool.prefabs.First(p => p.name == "enemies_0").gameObject;
+			s.enemy = prefab("enemies_0").gameObject;
 			s.usePoolManager = false;
 			s.spawnDelay = 0.5f;
 			s.spawnLimit = 3;

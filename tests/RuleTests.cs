@@ -41,7 +41,7 @@ public class RuleTests : Scene
 		int[][] coinsBeforeAndAfter = { new[] { 0, 1 }, new[] { 3, 5 }, new[] { 8, 8 } };
 		Enemies[] enemies = coinsBeforeAndAfter.Select((c, i) =>
 		{
-			Enemies prefab = GameScene.pool.prefabs.First(p => p.name == "enemies_" + i).GetChild(0).GetComponent<Enemies>();
+			Enemies prefab = enemyPrefab("enemies_" + i);
 			prefab.releaseCoins = c[0];
 			prefab.releaseCoinsChance = 10;
 			return enemy("enemies_" + i, Vector3.zero);
@@ -58,7 +58,7 @@ public class RuleTests : Scene
 		int[][] healthBeforeAndAfter = { new[] { 10, 15 }, new[] { 40, 50 }, new[] { 60, 60 } };
 		Enemies[] enemies = healthBeforeAndAfter.Select((h, i) =>
 		{
-			Enemies prefab = GameScene.pool.prefabs.First(p => p.name == "enemies_" + i).GetChild(0).GetComponent<Enemies>();
+			Enemies prefab = enemyPrefab("enemies_" + i);
 			prefab.health = h[0];
 			return enemy("enemies_" + i, Vector3.zero);
 		}).ToArray();
@@ -141,7 +141,7 @@ public class RuleTests : Scene
 		game(true);
 		GameScene.play(30);
 		Enemies boss = active("enemies_boss1").Single().GetChild(0).GetComponent<Enemies>();
-		Assert.Equal("Boss", spawned("message_warning")[0].FindChild("txt").GetComponent<TextMesh>().text);
+		Assert.Equal("Boss", message("message_warning"));
 		Assert.True(boss.triggerWin);
 		GameScene.play(25);
 		Assert.False(boss.gameObject.activeInHierarchy);
@@ -215,7 +215,7 @@ public class RuleTests : Scene
 		game();
 		spawn<EnemySpawner>("spawner", s =>
 		{
-			s.enemy = GameScene.pool.prefabs.First(p => p.name == "enemies_0").gameObject;
+			s.enemy = prefab("enemies_0").gameObject;
 			s.spawnDelay = 0.5f;
 		});
 		Engine.Run(5.3f);

@@ -38,6 +38,15 @@ public abstract class Scene
 
 	protected static Transform[] active(string prefab) { return spawned(prefab).Where(t => t.gameObject.activeSelf).ToArray(); }
 
+	/// <summary>An asset listed on the game pool.</summary>
+	protected static Transform prefab(string name) { return GameScene.pool.prefabs.First(p => p.name == name); }
+
+	/// <summary>The Enemies on the body of an enemy asset listed on the game pool.</summary>
+	protected static Enemies enemyPrefab(string name) { return prefab(name).GetChild(0).GetComponent<Enemies>(); }
+
+	/// <summary>The text of the first message of that kind the pool spawned.</summary>
+	protected static string message(string prefab) { return spawned(prefab)[0].FindChild("txt").GetComponent<TextMesh>().text; }
+
 	protected static string score() { return GameScene.hud.transform.FindChild("score").FindChild("total").GetComponent<TextMesh>().text; }
 
 	protected static Enemies enemy(string prefab, Vector3 position)
@@ -81,7 +90,7 @@ public abstract class Scene
 	/// <summary>An enemies_0 group that attacks when the player is near, spawned at an offset from the player.</summary>
 	protected static Enemies nearbyAttacker(float above)
 	{
-		Enemies body = GameScene.pool.prefabs.First(p => p.name == "enemies_0").GetChild(0).GetComponent<Enemies>();
+		Enemies body = enemyPrefab("enemies_0");
 		body.nearbyAttackActive = true;
 		body.nearbyAttack = asset("nearby_attack");
 		body.nearbyAttackRate = 0.5f;
