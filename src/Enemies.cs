@@ -380,12 +380,10 @@ public class Enemies : MonoBehaviour
 	
 	public void damageEnemy()
 	{
-		// Clearing _alive first means a win trigger never fires from this path, but score and
-		// drops still do if health falls to 0 or below; a survivor stays hittable.
-		_alive = false;
+		// Takes 30 health like any other hit: a killed enemy pays once and triggers the win when
+		// it carries one; a survivor stays hittable.
 		health = health - 30;
 		checkhealth();
-		_alive = health > 0;
 	}
 	
 	private void coinRelease()

@@ -120,18 +120,23 @@ public class RuleTests : Scene
 	[Fact]
 	public void WinTriggerEnemies()
 	{
-		game();
-		Engine.Run(0.02f);
-		Enemies bombed = enemy("trigger_win", Vector3.zero);
-		bombed.damageEnemy();
-		Assert.False(bombed.gameObject.activeInHierarchy);
-		Enemies shot = enemy("trigger_win", Vector3.zero);
-		shot.health = 1;
-		Engine.Run(1.1f);
-		Assert.Empty(Application.loadedLevels);
-		hit(shot);
-		Engine.Run(1.1f);
-		Assert.Equal(new[] { "modal_win" }, Application.loadedLevels);
+		foreach (bool bombed in new[] { true, false })
+		{
+			game();
+			Engine.Run(0.02f);
+			Enemies boss = enemyPrefab("enemies_boss1");
+			boss.triggerWin = true;
+			boss.winDelay = 1;
+			boss.health = 25;
+			Enemies win = enemy(bombed ? "enemies_boss1" : "trigger_win", Vector3.zero);
+			if (bombed) GameScene.button.OnTouchDown(new Vector2(320, 200));
+			else hit(win);
+			Assert.False(win.gameObject.activeInHierarchy);
+			Engine.Run(0.9f);
+			Assert.Empty(Application.loadedLevels);
+			Engine.Run(0.2f);
+			Assert.Equal(new[] { "modal_win" }, Application.loadedLevels);
+		}
 	}
 
 	[Fact]
