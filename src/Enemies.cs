@@ -34,6 +34,7 @@ public class Enemies : MonoBehaviour
 	public float winDelay;
 	
 	private bool _alive = true;
+	private int _health;
 	
 	public float nearbyDistance = 0.5f;
 	public GameObject nearbyAttack;
@@ -70,6 +71,9 @@ public class Enemies : MonoBehaviour
 				this.score = this.score * 4;
 			}
 		}
+		
+		// The health each reuse from the pool starts with; Start runs after the first init.
+		_health = health;
 	}
 	
 	private void OnSpawned()
@@ -112,6 +116,11 @@ public class Enemies : MonoBehaviour
 		}
 		
 		_alive = true;
+		_nearbyAttackDone = false;
+		if(_health > 0)
+		{
+			health = _health;
+		}
 		this.GetComponent<Renderer>().material.color = new Color(1f, 1f, 1f, 1f);
 		
 		
@@ -322,7 +331,7 @@ public class Enemies : MonoBehaviour
 				PlayerManager.poolGame.Spawn(deathEffect.transform, this.transform.position, new Quaternion(), null);
 			}
 			
-			if (releasePowerup != string.Empty && PlayerManager.poolGame)
+			if ((releasePowerup != string.Empty || releasePowerupRandom) && PlayerManager.poolGame)
 			{
 				powerupRelease();
 			}
@@ -403,9 +412,8 @@ public class Enemies : MonoBehaviour
 				}
 				else
 				{
-					// The upper bound is redrawn every iteration and is exclusive. With
-					// releaseCoins 1 the loop runs once, because Range(1,1) returns 1.
-					for(int j=0; j < UnityEngine.Random.Range(1, releaseCoins); j++)
+					// Drawn once: 1 to releaseCoins coins.
+					for(int j=0, coins=UnityEngine.Random.Range(1, releaseCoins + 1); j < coins; j++)
 					{
 						PlayerManager.poolGame.Spawn("powerup_coin", this.transform.position, new Quaternion(), null);
 					}

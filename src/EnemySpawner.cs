@@ -48,6 +48,7 @@ public class EnemySpawner : MonoBehaviour {
     {
         if (usePoolManager)
         {
+            _spawnLimitCount = 0;
             _player = GameObject.FindGameObjectWithTag("Player");
             StartCoroutine("spawn");
         }

@@ -13,8 +13,8 @@ public partial class LevelSpawner : MonoBehaviour
 	/// </summary>
 	IEnumerator startLevelSurvival ()
 	{
-		// This list is shared by every path-based pattern and is never cleared here. Points added
-		// in one wave remain in it when addPath is called again.
+		// This list is shared by every path-based pattern; addPath empties it after each copy, so
+		// every path holds only the points added for it.
 		var arrPath = new ArrayList();
 		// The banner is shown first, and the 3-second wait below gives the player time before the
 		// first wave.
@@ -79,8 +79,7 @@ public partial class LevelSpawner : MonoBehaviour
 				arrPath.Add (new Vector3 (RIGHT, BOTTOM_OUT));
 				StartCoroutine (spawnEnemy (enemy2, addPath (arrPath), default(Quaternion), 6, 4, 1, iTween.LoopType.loop, iTween.EaseType.linear, true, false));
 					yield return new WaitForSeconds (3);
-					// These points are appended after the three from the first enemy2 path, so
-					// this addPath call receives all six points in order.
+					// The first addPath emptied the list, so this path holds these three points.
 					arrPath.Add (new Vector3 (1, BOTTOM_OUT));
 					arrPath.Add (new Vector3 (LEFT, TOP_HALF));
 					arrPath.Add (new Vector3 (1, TOP));

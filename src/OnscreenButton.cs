@@ -35,13 +35,13 @@ public class OnscreenButton : MonoBehaviour
 
         // The role flags are independent, so a button with several set does each action on one
         // touch.
-        if(move)
+        if(_playerControls && move)
             _playerControls.moveStart(hitPos);
 
-        if(attack)
+        if(_playerSpecialAttack && attack)
             _playerSpecialAttack.attack();
 
-        if(bomb)
+        if(_playerSpecialAttack && bomb)
             _playerSpecialAttack.bomb();
     }
     

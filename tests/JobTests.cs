@@ -60,6 +60,7 @@ public class JobTests : Scene
 		game();
 		Engine.Run(0.02f);
 		Enemies target = enemy("enemies_2", Vector3.zero);
+		Engine.Run(0.02f);
 		hit(target);
 		Assert.Equal(2, target.health);
 		Assert.Empty(active("attack_fire1"));
@@ -71,6 +72,14 @@ public class JobTests : Scene
 		Assert.Equal(new[] { target.deathAudio }, PlayerManager.audioGame.played);
 		Assert.NotNull(GameScene.cameraBG.GetComponent<iTween>());
 		Assert.False(target.transform.parent.gameObject.activeSelf);
+		Assert.Same(target, enemy("enemies_2", Vector3.zero));
+		Assert.Equal(3, target.health);
+		Enemies dropper = enemyPrefab("enemies_3");
+		dropper.releasePowerupRandom = true;
+		dropper.releasePowerupChance = 100;
+		dropper.powerups = new[] { "powerup_slowmo" };
+		hit(enemy("enemies_3", Vector3.zero));
+		Assert.Single(active("powerup_slowmo"));
 	}
 
 	[Fact]
@@ -172,6 +181,18 @@ public class JobTests : Scene
 		Engine.Run(2.5f);
 		Assert.Equal(3, active("enemies_0").Length);
 		near(spawner.ExitPoint, first.position);
+		GameObject pooled = asset("pooled_spawner");
+		EnemySpawner setUp = pooled.AddComponent<EnemySpawner>();
+		setUp.enemy = prefab("enemies_1").gameObject;
+		setUp.spawnDelay = 0.5f;
+		setUp.spawnLimit = 2;
+		foreach (int round in new[] { 1, 2 })
+		{
+			Transform reused = GameScene.pool.Spawn(pooled.transform, Vector3.zero, Quaternion.identity, null);
+			Engine.Run(1.2f);
+			GameScene.pool.Despawn(reused);
+			Assert.Equal(2 * round, spawned("enemies_1").Length);
+		}
 	}
 
 	[Fact]
@@ -181,6 +202,11 @@ public class JobTests : Scene
 		Enemies near = nearbyAttacker(0.3f);
 		Engine.Run(1.15f);
 		Assert.Equal(2, near.transform.childCount);
+		Assert.True(field<bool>(near, "_nearbyAttackDone"));
+		near.transform.parent.gameObject.SetActive(false);
+		Assert.Same(near, nearbyAttacker(0.3f));
+		Engine.Run(0.6f);
+		Assert.Equal(3, near.transform.childCount);
 		Transform group = near.transform.parent;
 		iTween.MoveTo(group.gameObject, iTween.Hash("y", 1, "time", 1));
 		near.pauseITween();
