@@ -23,7 +23,9 @@ public class PlayerSpecialAttack : MonoBehaviour
 	{
 		foreach (Enemies enemy in FindObjectsOfType<Enemies>())
 		{
-			enemy.damageEnemy();
+			// A kill disables the enemy's whole group, so the rest of that group is not hit again.
+			if (enemy.gameObject.activeInHierarchy)
+				enemy.damageEnemy();
 		}
 	}
 

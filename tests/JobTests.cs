@@ -87,6 +87,7 @@ public class JobTests : Scene
 	{
 		game();
 		Engine.Run(0.02f);
+		((GameObject)Object.Instantiate(enemyPrefab("enemies_0").gameObject, Vector3.zero, new Quaternion())).transform.parent = prefab("enemies_0");
 		Enemies weak = enemy("enemies_0", new Vector3(-0.3f, 0.5f, 0));
 		Enemies boss = enemy("enemies_boss1", new Vector3(0.3f, 0.5f, 0));
 		GameScene.button.OnTouchDown(new Vector2(320, 200));
