@@ -18,8 +18,8 @@ public partial class LevelSpawner : MonoBehaviour
 		var arrPath = new ArrayList();
 		// The banner is shown first, and the 3-second wait below gives the player time before the
 		// first wave.
-		spawnMessage(messageInfo, "Survival", 8, new Vector2 (0, -1.5f));
-		yield return new WaitForSeconds (3);
+		spawnMessage(messageInfo, "Survival", 8, new Vector2 (CENTER, -1.5f));
+		yield return new WaitForSeconds (TIME_START);
 
 /*******************************LEVELS********************************/
 		while (PlayerManager.alive) {
@@ -52,9 +52,9 @@ public partial class LevelSpawner : MonoBehaviour
 			switch (_randomEnemies) {
 
 			case 0:
-				arrPath.Add (new Vector3 (1, TOP_OUT));
-				arrPath.Add (new Vector3 (LEFT, 0));
-				arrPath.Add (new Vector3 (0, BOTTOM_OUT));
+				arrPath.Add (new Vector3 (RIGHT_OUT, TOP_OUT));
+				arrPath.Add (new Vector3 (LEFT, CENTER));
+				arrPath.Add (new Vector3 (CENTER, BOTTOM_OUT));
 				// Each spawnEnemy runs as its own coroutine, so enemies in one case appear
 				// together. Only the yields in this method put time between groups.
 				StartCoroutine (spawnEnemy (enemy0, addPath (arrPath), default(Quaternion), 4, 2, 1, iTween.LoopType.loop, iTween.EaseType.linear, true, false));
@@ -62,27 +62,27 @@ public partial class LevelSpawner : MonoBehaviour
 				// 3 seconds, case 26 adds 6, and case 9 adds 0.2, all on top of _timeDelay.
 				yield return new WaitForSeconds (3);
 				StartCoroutine (spawnEnemy (enemy0, new Vector2 (LEFT, TOP_OUT), new Vector2 (LEFT, BOTTOM_OUT), default(Quaternion), 5, 4, 0.5f, iTween.LoopType.none, true, false));
-				StartCoroutine (spawnEnemy (enemy1, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 5, 4, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy1, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 5, 4, 0.5f, iTween.LoopType.none, true, false));
 				StartCoroutine (spawnEnemy (enemy0, new Vector2 (RIGHT, TOP_OUT), new Vector2 (RIGHT, BOTTOM_OUT), default(Quaternion), 5, 4, 0.5f, iTween.LoopType.none, true, false));
 				break;
 
 
 			case 1:
-				StartCoroutine (spawnEnemy (enemy1, new Vector2 (-1, TOP_HALF), new Vector2 (1, TOP_HALF), default(Quaternion), 4, 6, 0.5f, iTween.LoopType.none, true, false));
-				StartCoroutine (spawnEnemy (enemy1, new Vector2 (1, 0), new Vector2 (-1, 0), default(Quaternion), 4, 6, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy1, new Vector2 (LEFT_OUT, TOP_HALF), new Vector2 (RIGHT_OUT, TOP_HALF), default(Quaternion), 4, 6, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy1, new Vector2 (RIGHT_OUT, CENTER), new Vector2 (LEFT_OUT, CENTER), default(Quaternion), 4, 6, 0.5f, iTween.LoopType.none, true, false));
 				break;
 
 
 			case 2:
-				arrPath.Add (new Vector3 (1, TOP_OUT));
-				arrPath.Add (new Vector3 (LEFT, 0));
+				arrPath.Add (new Vector3 (RIGHT_OUT, TOP_OUT));
+				arrPath.Add (new Vector3 (LEFT, CENTER));
 				arrPath.Add (new Vector3 (RIGHT, BOTTOM_OUT));
 				StartCoroutine (spawnEnemy (enemy2, addPath (arrPath), default(Quaternion), 6, 4, 1, iTween.LoopType.loop, iTween.EaseType.linear, true, false));
 					yield return new WaitForSeconds (3);
 					// The first addPath emptied the list, so this path holds these three points.
-					arrPath.Add (new Vector3 (1, BOTTOM_OUT));
+					arrPath.Add (new Vector3 (RIGHT_OUT, BOTTOM_OUT));
 					arrPath.Add (new Vector3 (LEFT, TOP_HALF));
-					arrPath.Add (new Vector3 (1, TOP));
+					arrPath.Add (new Vector3 (RIGHT_OUT, TOP));
 					StartCoroutine (spawnEnemy (enemy2, addPath (arrPath), default(Quaternion), 6, 4, 1, iTween.LoopType.loop, iTween.EaseType.linear, true, false));
 				break;
 
@@ -96,23 +96,23 @@ public partial class LevelSpawner : MonoBehaviour
 			case 4:
 				// This is one of the few formations using pingPong, so these enemies travel back
 				// and forth between the two points instead of leaving the screen.
-				StartCoroutine (spawnEnemy (enemy4, new Vector2 (1, TOP_HALF), new Vector2 (-1, TOP_HALF), default(Quaternion), 6, 1, 0.5f, iTween.LoopType.pingPong, false, false));
-				StartCoroutine (spawnEnemy (enemy4, new Vector2 (-1, TOP), new Vector2 (1, TOP), default(Quaternion), 6, 1, 0.5f, iTween.LoopType.pingPong, false, false));
+				StartCoroutine (spawnEnemy (enemy4, new Vector2 (RIGHT_OUT, TOP_HALF), new Vector2 (LEFT_OUT, TOP_HALF), default(Quaternion), 6, 1, 0.5f, iTween.LoopType.pingPong, false, false));
+				StartCoroutine (spawnEnemy (enemy4, new Vector2 (LEFT_OUT, TOP), new Vector2 (RIGHT_OUT, TOP), default(Quaternion), 6, 1, 0.5f, iTween.LoopType.pingPong, false, false));
 				break;
 
 
 			case 5:
-				arrPath.Add (new Vector3 (-1, TOP_HALF));
+				arrPath.Add (new Vector3 (LEFT_OUT, TOP_HALF));
 				arrPath.Add (new Vector3 (RIGHT, TOP_HALF));
 				arrPath.Add (new Vector3 (LEFT, TOP_HALF));
-				arrPath.Add (new Vector3 (0, BOTTOM_OUT));
+				arrPath.Add (new Vector3 (CENTER, BOTTOM_OUT));
 				StartCoroutine (spawnEnemy (enemy5, addPath (arrPath), default(Quaternion), 4, 2, 1, iTween.LoopType.loop, iTween.EaseType.linear, true, false));
 				break;
 
 
 			case 6:
-				StartCoroutine (spawnEnemy (enemy6, new Vector2 (RIGHT, TOP_OUT), new Vector2 (-1, BOTTOM_OUT), default(Quaternion), 18, 1, 1, iTween.LoopType.none, true, false));
-				StartCoroutine (spawnEnemy (enemy6, new Vector2 (LEFT, TOP_OUT), new Vector2 (1, BOTTOM_OUT), default(Quaternion), 20, 1, 1, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy6, new Vector2 (RIGHT, TOP_OUT), new Vector2 (LEFT_OUT, BOTTOM_OUT), default(Quaternion), 18, 1, 1, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy6, new Vector2 (LEFT, TOP_OUT), new Vector2 (RIGHT_OUT, BOTTOM_OUT), default(Quaternion), 20, 1, 1, iTween.LoopType.none, true, false));
 				break;
 
 
@@ -123,9 +123,9 @@ public partial class LevelSpawner : MonoBehaviour
 
 
 			case 8:
-				StartCoroutine (spawnEnemy (enemy8, new Vector2 (LEFT, TOP_OUT), new Vector2 (1, BOTTOM_OUT), default(Quaternion), 5, 5, 0.5f, iTween.LoopType.none, true, false));
-				StartCoroutine (spawnEnemy (enemy8, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 5, 5, 0.5f, iTween.LoopType.none, true, false));
-				StartCoroutine (spawnEnemy (enemy8, new Vector2 (RIGHT, TOP_OUT), new Vector2 (-1, BOTTOM_OUT), default(Quaternion), 5, 5, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy8, new Vector2 (LEFT, TOP_OUT), new Vector2 (RIGHT_OUT, BOTTOM_OUT), default(Quaternion), 5, 5, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy8, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 5, 5, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy8, new Vector2 (RIGHT, TOP_OUT), new Vector2 (LEFT_OUT, BOTTOM_OUT), default(Quaternion), 5, 5, 0.5f, iTween.LoopType.none, true, false));
 				break;
 
 
@@ -141,7 +141,7 @@ public partial class LevelSpawner : MonoBehaviour
 
 
 			case 10:
-				StartCoroutine (spawnEnemy (enemy10, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 6, 2, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy10, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 6, 2, 0.5f, iTween.LoopType.none, true, false));
 				break;
 
 
@@ -152,12 +152,12 @@ public partial class LevelSpawner : MonoBehaviour
 
 
 			case 12:
-				StartCoroutine (spawnEnemy (enemy12, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 12, 1, 1, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy12, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 12, 1, 1, iTween.LoopType.none, true, false));
 				break;
 
 
 			case 13:
-				StartCoroutine (spawnEnemy (enemy13, new Vector2 (-1, TOP_OUT), new Vector2 (LEFT, TOP_HALF), default(Quaternion), 10, 1, 1, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy13, new Vector2 (LEFT_OUT, TOP_OUT), new Vector2 (LEFT, TOP_HALF), default(Quaternion), 10, 1, 1, iTween.LoopType.none, true, false));
 				break;
 
 
@@ -173,16 +173,16 @@ public partial class LevelSpawner : MonoBehaviour
 
 
 			case 16:
-				StartCoroutine (spawnEnemy (enemy16, new Vector2 (0, TOP_OUT), new Vector2 (0, -0.5f), default(Quaternion), 6, 1, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy16, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_HALF), default(Quaternion), 6, 1, 0.5f, iTween.LoopType.none, true, false));
 				break;
 
 
 			case 17:
-				StartCoroutine (spawnEnemy (enemy17, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.loop, true, false));
+				StartCoroutine (spawnEnemy (enemy17, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.loop, true, false));
 				break;
 
 			case 18:
-				StartCoroutine (spawnEnemy (enemy18, new Vector2 (0, TOP_OUT), new Vector2 (0, TOP_HALF), default(Quaternion), 10, 1, 0.5f, iTween.LoopType.none, false, false));
+				StartCoroutine (spawnEnemy (enemy18, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, TOP_HALF), default(Quaternion), 10, 1, 0.5f, iTween.LoopType.none, false, false));
 				break;
 
 			case 19:
@@ -192,14 +192,14 @@ public partial class LevelSpawner : MonoBehaviour
 
 
 			case 20:
-				StartCoroutine (spawnEnemy (enemy20, new Vector2 (LEFT, TOP_OUT), new Vector2 (LEFT, 0), default(Quaternion), 4, 1, 0.5f, iTween.LoopType.none, false, false));
+				StartCoroutine (spawnEnemy (enemy20, new Vector2 (LEFT, TOP_OUT), new Vector2 (LEFT, CENTER), default(Quaternion), 4, 1, 0.5f, iTween.LoopType.none, false, false));
 				yield return new WaitForSeconds (3);
-				StartCoroutine (spawnEnemy (enemy20, new Vector2 (RIGHT, TOP_OUT), new Vector2 (RIGHT, 0), default(Quaternion), 4, 1, 0.5f, iTween.LoopType.none, false, false));
+				StartCoroutine (spawnEnemy (enemy20, new Vector2 (RIGHT, TOP_OUT), new Vector2 (RIGHT, CENTER), default(Quaternion), 4, 1, 0.5f, iTween.LoopType.none, false, false));
 				break;
 
 
 			case 21:
-				StartCoroutine (spawnEnemy (enemy21, new Vector2 (-1, TOP_HALF), new Vector2 (1, TOP_HALF), default(Quaternion), 8, 1, 1, iTween.LoopType.loop, false, false));
+				StartCoroutine (spawnEnemy (enemy21, new Vector2 (LEFT_OUT, TOP_HALF), new Vector2 (RIGHT_OUT, TOP_HALF), default(Quaternion), 8, 1, 1, iTween.LoopType.loop, false, false));
 				break;
 
 
@@ -209,28 +209,28 @@ public partial class LevelSpawner : MonoBehaviour
 				break;
 
 			case 23:
-				StartCoroutine (spawnEnemy (enemy23, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.loop, false, false));
+				StartCoroutine (spawnEnemy (enemy23, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.loop, false, false));
 				// This case mixes in enemy1 rows alongside enemy23, so a roll of 23 also spawns
 				// the row formation from case 1.
-				StartCoroutine (spawnEnemy (enemy1, new Vector2 (-1, TOP_HALF), new Vector2 (1, TOP_HALF), default(Quaternion), 5, 4, 0.5f, iTween.LoopType.none, true, false));
-				StartCoroutine (spawnEnemy (enemy1, new Vector2 (-1, 0), new Vector2 (1, 0), default(Quaternion), 5, 4, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy1, new Vector2 (LEFT_OUT, TOP_HALF), new Vector2 (RIGHT_OUT, TOP_HALF), default(Quaternion), 5, 4, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy1, new Vector2 (LEFT_OUT, CENTER), new Vector2 (RIGHT_OUT, CENTER), default(Quaternion), 5, 4, 0.5f, iTween.LoopType.none, true, false));
 				break;
 
 
 			case 24:
-				StartCoroutine (spawnEnemy (enemy24, new Vector2 (0, TOP_OUT), new Vector2 (0, 0), default(Quaternion), 8, 1, 1, iTween.LoopType.none, false, false));
+				StartCoroutine (spawnEnemy (enemy24, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, CENTER), default(Quaternion), 8, 1, 1, iTween.LoopType.none, false, false));
 				break;
 
 
 			case 25:
-				StartCoroutine (spawnEnemy (enemy25, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.none, true, false));
-				StartCoroutine (spawnEnemy (enemy25, new Vector2 (LEFT, TOP_OUT), new Vector2 (1, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.none, true, false));
-				StartCoroutine (spawnEnemy (enemy25, new Vector2 (RIGHT, TOP_OUT), new Vector2 (-1, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy25, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy25, new Vector2 (LEFT, TOP_OUT), new Vector2 (RIGHT_OUT, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy25, new Vector2 (RIGHT, TOP_OUT), new Vector2 (LEFT_OUT, BOTTOM_OUT), default(Quaternion), 5, 1, 1, iTween.LoopType.none, true, false));
 				break;
 
 
 			case 26:
-				StartCoroutine (spawnEnemy (enemy26, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 4, 1, 1, iTween.LoopType.none, false, false));
+				StartCoroutine (spawnEnemy (enemy26, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 4, 1, 1, iTween.LoopType.none, false, false));
 				yield return new WaitForSeconds (3);
 				StartCoroutine (spawnEnemy (enemy26, new Vector2 (LEFT, TOP_OUT), new Vector2 (LEFT, BOTTOM_OUT), default(Quaternion), 4, 1, 1, iTween.LoopType.none, false, false));
 				yield return new WaitForSeconds (3);
@@ -239,12 +239,12 @@ public partial class LevelSpawner : MonoBehaviour
 
 
 			case 27:
-				StartCoroutine (spawnEnemy (enemy27, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 16, 1, 3, iTween.LoopType.none, false, false));
+				StartCoroutine (spawnEnemy (enemy27, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 16, 1, 3, iTween.LoopType.none, false, false));
 				break;
 
 
 			case 28:
-				StartCoroutine (spawnEnemy (enemy28, new Vector2 (0, TOP_OUT), new Vector2 (0, TOP_HALF), default(Quaternion), 6, 1, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy28, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, TOP_HALF), default(Quaternion), 6, 1, 0.5f, iTween.LoopType.none, true, false));
 				break;
 
 
@@ -257,13 +257,13 @@ public partial class LevelSpawner : MonoBehaviour
 				break;
 
 			case 30:
-				StartCoroutine (spawnEnemy (enemy30, new Vector2 (0, TOP_OUT), new Vector2 (0, TOP_HALF), default(Quaternion), 10, 1, 0.5f, iTween.LoopType.none, false, false));
+				StartCoroutine (spawnEnemy (enemy30, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, TOP_HALF), default(Quaternion), 10, 1, 0.5f, iTween.LoopType.none, false, false));
 				yield return new WaitForSeconds (3);
 				break;
 
 
 			case 31:
-				StartCoroutine (spawnEnemy (enemy31, new Vector2 (0, TOP_OUT), new Vector2 (0, BOTTOM_OUT), default(Quaternion), 14, 1, 0.5f, iTween.LoopType.none, true, false));
+				StartCoroutine (spawnEnemy (enemy31, new Vector2 (CENTER, TOP_OUT), new Vector2 (CENTER, BOTTOM_OUT), default(Quaternion), 14, 1, 0.5f, iTween.LoopType.none, true, false));
 				yield return new WaitForSeconds (3);
 				break;
 

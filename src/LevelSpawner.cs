@@ -153,7 +153,7 @@ public partial class LevelSpawner : MonoBehaviour
 		string[] bosses = { enemyBoss1, enemyBoss2, enemyBoss3, enemyBoss4 };
 		string enemy = enemy0;
 		
-		spawnMessage(messageInfo, "Stage " + stage, 8, new Vector2 (0, -1.5f));
+		spawnMessage(messageInfo, "Stage " + stage, 8, new Vector2 (CENTER, -1.5f));
 		yield return new WaitForSeconds (TIME_START);
 		
 		for (int wave = 0; wave < 3 + (stage - 1) / 9; wave++) {
