@@ -60,11 +60,11 @@ public class Enemies : MonoBehaviour
 			{
 				if(health < 20)
 				{
-					this.health = (int)((float)this.health * 1.5f);
+					this.health = (int)(this.health * 1.5f);
 				}
 				else if(health < 60)
 				{
-					this.health = (int)((float)this.health * 1.25f);
+					this.health = (int)(this.health * 1.25f);
 				}
 				
 				// Start runs once per object, so pooled reuse does not multiply score again.

@@ -349,12 +349,8 @@ public partial class LevelSpawner : MonoBehaviour {
             RenderSettings.skybox = Level1;
             // The alpha byte of 1 out of 255 is nearly transparent; each stage colour below uses
             // the same value.
-            Color32 color = new Color32((byte)Random.Range(100, 140), (byte)Random.Range(100, 140), (byte)Random.Range(100, 140), 1);
-            LEVEL_COLOR = color;
-            Quaternion angle;
-            angle = Quaternion.Euler(Random.Range(0, 100), Random.Range(0, 100), 0);
-
-            PlayerManager.cameraBG.transform.rotation = angle;
+            LEVEL_COLOR = new Color32((byte)Random.Range(100, 140), (byte)Random.Range(100, 140), (byte)Random.Range(100, 140), 1);
+            PlayerManager.cameraBG.transform.rotation = Quaternion.Euler(Random.Range(0, 100), Random.Range(0, 100), 0);
         }
 
         #region Level colors

@@ -33,10 +33,8 @@ public class TimeAdjust : MonoBehaviour
 	{
 		// FindObjectsOfType returns only active objects, so sources enabled later keep their own
 		// mute state.
-		AudioSource[] array = UnityEngine.Object.FindObjectsOfType<AudioSource>();
-		for (int i = 0; i < array.Length; i++)
+		foreach (AudioSource audioSource in UnityEngine.Object.FindObjectsOfType<AudioSource>())
 		{
-			AudioSource audioSource = array[i];
 			if (audioSource != null)
 			{
 				audioSource.mute = v;

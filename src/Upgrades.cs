@@ -373,7 +373,7 @@ public class Upgrades : MonoBehaviour {
 		_modalHolderContent.transform.FindChild("frame_selected").GetComponent<SpriteRenderer>().enabled = false;
 		// The clone is renamed, so its first child carries the original item name instead.
 		_modalHolderContent.transform.GetChild(0).name = go.name;
-		(_modalHolderContent.GetComponent<OnscreenBuyButton>() as OnscreenBuyButton).enabled = false;
+		_modalHolderContent.GetComponent<OnscreenBuyButton>().enabled = false;
 		// With the buy script and collider off, the preview in the dialog does not act as a buy
 		// button.
 		_modalHolderContent.GetComponent<Collider>().enabled = false;
