@@ -129,7 +129,7 @@ public class EnemySpawner : MonoBehaviour {
     private static Vector3 getZRotationToObject(GameObject go, Vector3 target, float min, float max)
     {
         float angle = 0;
-        float toRet = 0;
+        float degAngle = 0;
 
         // Both branches yield an angle whose sprite-facing offset of plus or minus 90 degrees
         // depends on which side the target lies, e.g. a target straight right gives 90.
@@ -138,19 +138,19 @@ public class EnemySpawner : MonoBehaviour {
             angle = Mathf.Atan2(target.y - go.transform.position.y,
                 target.x - go.transform.position.x);
             // 57.295776 converts radians to degrees.
-            toRet = 57.295776f*angle;
+            degAngle = 57.295776f*angle;
 
-            return new Vector3(0, 0, toRet+90);
+            return new Vector3(0, 0, degAngle+90);
         }
         else
         {
             angle = Mathf.Atan2(go.transform.position.y - target.y,
                go.transform.position.x - target.x);
-            toRet = 57.295776f * angle;
+            degAngle = 57.295776f * angle;
         }
         
         
-        return new Vector3(0, 0, toRet-90);
+        return new Vector3(0, 0, degAngle-90);
         
     }
 

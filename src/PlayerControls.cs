@@ -195,8 +195,8 @@ public class PlayerControls : MonoBehaviour
     private Vector3 getWorldPoint(Vector2 p)
     {
         // The world point is nudged 0.1 units up from the tapped spot.
-        Vector3 leftFoot = Vector3.up * 0.1f;
-        return (_camGUI.ScreenToWorldPoint(p) + leftFoot);
+        Vector3 offset = Vector3.up * 0.1f;
+        return (_camGUI.ScreenToWorldPoint(p) + offset);
     }
 
     void OnCollisionEnter2D(Collision2D coll) 

@@ -4,9 +4,9 @@ public class SetStarsForWinModal : MonoBehaviour
 	private void Awake()
 	{
 		// int.Parse throws unless the HUD total text is a plain integer.
-		int num = int.Parse(GameObject.Find("ingameHud").transform.FindChild("score").FindChild("total").GetComponent<TextMesh>().text);
+		int score = int.Parse(GameObject.Find("ingameHud").transform.FindChild("score").FindChild("total").GetComponent<TextMesh>().text);
 		// The score as a percentage of the stage target, e.g. 900 of 1000 gives 90.
-		float percentage = (float)num / Game.GAME_CURRENT_STAGE_TARGET_SCORE * 100f;
+		float percentage = (float)score / Game.GAME_CURRENT_STAGE_TARGET_SCORE * 100f;
 		int amount = this.getAmountOfStars(percentage);
 		this.setStarsPerStage(amount);
 	}
